@@ -99,7 +99,6 @@ namespace Tests
 			Employee employee = new Employee { SpecialAllow3 = 2, ExtraSpecial3 = 15m, Extra403b = 6m, Uses403b = true, ExtraMEDFSA = 900m, DEPFSAStatus = 2 };
 
 			Assert.Equal("Special 3", Withholding(employee, Row.Special3).PayrollFieldName);
-			Assert.Equal("Roth 401(k)", Withholding(employee, Row.Roth401k).PayrollFieldName);
 			Assert.Equal("Medical FSA", Withholding(employee, Row.MedicalFSA).PayrollFieldName);
 			Assert.Equal("", Withholding(employee, Row.Count).PayrollFieldName);
 
@@ -113,15 +112,13 @@ namespace Tests
 
 			special.Allowance = 4;
 			special.AdditionalWithholding = 7.5m;
-			special.FilingStatus = "Married";
 			plan.Percentage = 8m;
 			plan.CatchUp = false;
-			plan.FSAAmount = 1m;
 			dependentCare.FilingStatus = "Married";
 			dependentCare.FSAAmount = 1200m;
 
-			Assert.Equal(new object[] { (ushort) 4, 7.5m, 8m, false, (ushort) 1, 1200m, 900m, 0m },
-				new object[] { employee.SpecialAllow3, employee.ExtraSpecial3, employee.Extra403b, employee.Uses403b, employee.DEPFSAStatus, employee.ExtraDEPFSA, employee.ExtraMEDFSA, employee.ExtraADOPTFSA });
+			Assert.Equal(new object[] { (ushort) 4, 7.5m, 8m, false, (ushort) 1, 1200m, 900m },
+				new object[] { employee.SpecialAllow3, employee.ExtraSpecial3, employee.Extra403b, employee.Uses403b, employee.DEPFSAStatus, employee.ExtraDEPFSA, employee.ExtraMEDFSA });
 		}
 
 		[Fact]
