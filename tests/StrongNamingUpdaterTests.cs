@@ -29,16 +29,17 @@ namespace Tests
         [Fact]
         public void UpdatesListedEntriesAndKeepsTheOriginalAsOld()
         {
-            string config = WriteConfig(Entry("Alpha", "1.0.0.0") + Entry("Beta", "1.0.0.0") + Entry("Gamma", "1.0.0.0"));
+            string config = WriteConfig(Entry("Alpha", "1.0.0.0") + Entry("Beta", "1.0.0.0") + Entry("Gamma", "1.0.0.0") + Entry("Delta's", "1.0.0.0"));
             string original = File.ReadAllText(config);
             File.WriteAllText(config + ".OLD", "stale");
             File.SetAttributes(config + ".OLD", FileAttributes.ReadOnly);
 
-            string output = Run(config, "Alpha", "2.1.0.0", "Gamma", "3.0.0.0");
+            string output = Run(config, "Alpha", "2.1.0.0", "Gamma", "3.0.0.0", "Delta's", "4.0.0.0");
 
             Assert.Equal("2.1.0.0", NewVersion(config, "Alpha"));
             Assert.Equal("1.0.0.0", NewVersion(config, "Beta"));
             Assert.Equal("3.0.0.0", NewVersion(config, "Gamma"));
+            Assert.Equal("4.0.0.0", NewVersion(config, "Delta's"));
             Assert.Equal(original, File.ReadAllText(config + ".OLD"));
             Assert.Contains("version number 2.1.0.0 for the 'Alpha' file.", output);
             Assert.Contains("version number 3.0.0.0 for the 'Gamma' file.", output);

@@ -88,10 +88,10 @@ namespace StrongNamingUpdater
             XmlNode valueToUpdate = null;
             try
             {
-                // The name is spliced into the XPath unescaped; a quote in it makes the query
-                // invalid, and the catch then treats the entry as missing.
+                // The name goes into the XPath as a quoted string literal, so a quote in it
+                // still matches the entry of that name.
                 valueToUpdate = xmlDoc.DocumentElement.SelectSingleNode(
-                    string.Format("/configuration/runtime/ns:assemblyBinding/ns:dependentAssembly[ns:assemblyIdentity/@name='{0}']/ns:bindingRedirect/@newVersion", entryName), nsmgr);
+                    string.Format("/configuration/runtime/ns:assemblyBinding/ns:dependentAssembly[ns:assemblyIdentity/@name={0}]/ns:bindingRedirect/@newVersion", XPathLiteral(entryName)), nsmgr);
                 bNeedToAdd = (null == valueToUpdate);
             }
             catch (XPathException)
@@ -143,7 +143,7 @@ namespace StrongNamingUpdater
                             // The lookup is repeated so that the new entry's newVersion attribute
                             // becomes the value to set.
                             valueToUpdate = xmlDoc.DocumentElement.SelectSingleNode(
-                                string.Format("/configuration/runtime/ns:assemblyBinding/ns:dependentAssembly[ns:assemblyIdentity/@name='{0}']/ns:bindingRedirect/@newVersion", entryName), nsmgr);
+                                string.Format("/configuration/runtime/ns:assemblyBinding/ns:dependentAssembly[ns:assemblyIdentity/@name={0}]/ns:bindingRedirect/@newVersion", XPathLiteral(entryName)), nsmgr);
                         }
                     }
                 }
@@ -170,6 +170,12 @@ namespace StrongNamingUpdater
             // True even when the save above failed; only a missing node yields false.
             bResult = true;
             return bResult;
+        }
+
+        // A name holding an apostrophe is joined with concat(), since an XPath literal cannot escape it.
+        private static string XPathLiteral(string value)
+        {
+            return value.Contains("'") ? "concat('" + value.Replace("'", "',\"'\",'") + "')" : "'" + value + "'";
         }
     }
 }
