@@ -154,7 +154,7 @@ namespace Sage.Zenvato.Payroll.BusinessLogic.Maintenance
                 uint statusPos = 9999;
 				if ( m_index == (int) RowName.DependentCareFSA )
 				{
-					statusPos = (uint) m_employee.DEPFSAStatus;
+					statusPos = m_employee.DEPFSAStatus;
 				}
 
 				if ( statusPos != 9999 )
@@ -662,7 +662,7 @@ namespace Sage.Zenvato.Payroll.BusinessLogic.Maintenance
 			{
 				// On the State and Local rows, a stored 0 comes back as null so the cell shows
 				// empty rather than 0. The Federal amount is returned as it is, zero included.
-				Nullable<decimal> intValue = null;
+				Nullable<decimal> dependents = null;
 
 				switch ( (W4RowName) m_index ) 
 				{
@@ -672,14 +672,14 @@ namespace Sage.Zenvato.Payroll.BusinessLogic.Maintenance
 					case W4RowName.State:
 						if ( m_employee.StateDependents != 0 )
 						{
-							intValue = m_employee.StateDependents;
+							dependents = m_employee.StateDependents;
 						}
 						break;
 
 					case W4RowName.Local:
 						if ( m_employee.LocalDependents != 0 )
 						{
-							intValue = m_employee.LocalDependents;
+							dependents = m_employee.LocalDependents;
 						}
 						break;
 
@@ -687,7 +687,7 @@ namespace Sage.Zenvato.Payroll.BusinessLogic.Maintenance
 						break;
 				}
 
-				return intValue;
+				return dependents;
 			}
 			// The reverse of the getter: null clears State or Local to 0. The Federal amount has
 			// no null handling, so setting null there throws.
