@@ -113,9 +113,9 @@ namespace Tests
 
         private static string Run(params string[] args)
         {
-            // tests/bin/<Configuration>/net10.0/ -> 002_StrongNamingUpdater/bin/<Configuration>/net48/
+            // tests/bin/<Configuration>/net10.0/ -> StrongNamingUpdater/bin/<Configuration>/net48/
             DirectoryInfo output = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
-            string exe = Path.Combine(output.Parent.Parent.Parent.Parent.FullName, "002_StrongNamingUpdater", "bin", output.Parent.Name, "net48", "StrongNamingUpdater.exe");
+            string exe = Path.Combine(output.Parent.Parent.Parent.Parent.FullName, "StrongNamingUpdater", "bin", output.Parent.Name, "net48", "StrongNamingUpdater.exe");
             ProcessStartInfo start = new ProcessStartInfo("mono") { RedirectStandardOutput = true, UseShellExecute = false };
             start.ArgumentList.Add(exe);
             foreach (string arg in args)
